@@ -1,5 +1,3 @@
-using DataAccess;
-
 namespace DataAccess.Tests
 {
     public class Person
