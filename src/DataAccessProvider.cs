@@ -191,6 +191,7 @@ namespace DataAccess
         public IDataParameter CreateParameter(string parameterName, DbType dbType, object value, DatabaseType database)
         {
             IDataParameter idatParameter = null;
+            value = value ?? DBNull.Value;
             switch (database) {
                 case DatabaseType.MSSql:
                     idatParameter = new SqlParameter { ParameterName = parameterName, DbType = dbType, Value = value };
@@ -233,7 +234,12 @@ namespace DataAccess
             foreach (IDataParameter parameter in parameters) {
                 cmd.Parameters.Add(parameter);
             }
-            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            try {
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            } catch {
+                conn.Close();
+                throw;
+            }
         }
 
         /// <summary>
@@ -298,9 +304,11 @@ namespace DataAccess
             string query = "Select * From " + table.TableName + " " + whereClause;
             IDataReader reader = this.ExecuteReader(query);
 
-            resultList = this.ParseDataReaderToEntityList<T>(reader, table);
-
-            reader.Close();
+            try {
+                resultList = this.ParseDataReaderToEntityList<T>(reader, table);
+            } finally {
+                reader.Close();
+            }
 
             return resultList;
         }
@@ -313,9 +321,11 @@ namespace DataAccess
 
             IDataReader reader = this.ExecuteReader(selectQuery, parameters);
 
-            resultList = this.ParseDataReaderToEntityList<T>(reader, table);
-
-            reader.Close();
+            try {
+                resultList = this.ParseDataReaderToEntityList<T>(reader, table);
+            } finally {
+                reader.Close();
+            }
 
             return resultList;
         }
@@ -505,7 +515,9 @@ namespace DataAccess
 
             updateStatement.Append(containsWhereIdentifier ? whereConditions.ToString() : "");
 
-            rows = ExecuteNonQuery(updateStatement.ToString(), parameters);
+            if (containsWhereIdentifier) {
+                rows = ExecuteNonQuery(updateStatement.ToString(), parameters);
+            }
 
             return rows;
         }
@@ -668,7 +680,8 @@ namespace DataAccess
             while (reader.Read()) {
                 T instance = new T();
                 foreach (ColumnDefinition column in dbTable.Columns) {
-                    type.GetProperty(column.AssociatedPropertyName).SetValue(instance, reader[column.ColumnName], null);
+                    object value = reader[column.ColumnName];
+                    type.GetProperty(column.AssociatedPropertyName).SetValue(instance, value == DBNull.Value ? null : value, null);
                 }
                 returnList.Add(instance);
             }

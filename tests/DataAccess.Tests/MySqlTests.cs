@@ -76,6 +76,9 @@ namespace DataAccess.Tests
             Assert.Equal("1Ann30,3Cid40", Names(db.SelectAll<Person>("Where Age > 28")));
             Assert.Equal("2Bob25", Names(db.SelectAll<Person>("Select * From Person Where Name = @n", new List<IDataParameter> { db.CreateParameter("@n", DbType.String, "Bob") })));
             Assert.Equal(new[] { "Ann", "Bob" }, db.Select<Person>(p => p.Age < 35, p => p.Age, SortOrder.Descending).Select(p => p.Name));
+
+            db.ExecuteNonQuery("Insert Into Person (Name, Age) Values (Null, Null)");
+            Assert.Equal("1Ann30,2Bob25,3Cid40,40", Names(db.SelectAll<Person>()));
         }
 
         [Fact]
@@ -94,6 +97,11 @@ namespace DataAccess.Tests
             Assert.Equal("1Ann30,2Bo26,3Cid40", Names(db.SelectAll<Person>()));
             Assert.Equal(2, db.Update<Person>(p => p.Age > 28, p => p.Age += 1));
             Assert.Equal("1Ann31,2Bo26,3Cid41", Names(db.SelectAll<Person>()));
+
+            Table("Tag", "Label Varchar(20), Weight Int");
+            db.Insert(new Tag { Label = "a", Weight = 1 });
+            Assert.Equal(0, db.Update(new Tag { Label = "b", Weight = 2 }));
+            Assert.Equal("a", db.SelectAll<Tag>().Single().Label);
         }
 
         [Fact]

@@ -53,6 +53,9 @@ namespace DataAccess.Tests
             Assert.Equal(1, db.Delete<Note>(n => n.Text == "one"));
             Note note = db.SelectAll<Note>().Single();
             Assert.Equal((2L, "TWO"), (note.NoteID, note.Text));
+
+            db.Insert(new Note { Text = null });
+            Assert.Null(db.SelectAll<Note>().Single(n => n.NoteID == 3).Text);
         }
 
         [Theory]
