@@ -48,9 +48,9 @@ namespace DataAccess
             this.ConnectionString = connectionString;
 
             // Use a using block to ensure we open and close the connection correctly
-            using (IDbConnection _conn = CreateConnection()) {
-                _conn.Open();
-                _conn.Close();
+            using (IDbConnection conn = CreateConnection()) {
+                conn.Open();
+                conn.Close();
             }
         }
 
@@ -190,29 +190,29 @@ namespace DataAccess
         /// <param name="database">The database type.</param>
         public IDataParameter CreateParameter(string parameterName, DbType dbType, object value, DatabaseType database)
         {
-            IDataParameter idatParameter = null;
+            IDataParameter parameter = null;
             value = value ?? DBNull.Value;
             switch (database) {
                 case DatabaseType.MSSql:
-                    idatParameter = new SqlParameter { ParameterName = parameterName, DbType = dbType, Value = value };
+                    parameter = new SqlParameter { ParameterName = parameterName, DbType = dbType, Value = value };
                     break;
                 case DatabaseType.MySql:
-                    idatParameter = new MySqlParameter { ParameterName = parameterName, DbType = dbType, Value = value };
+                    parameter = new MySqlParameter { ParameterName = parameterName, DbType = dbType, Value = value };
                     break;
                 case DatabaseType.Oracle:
-                    idatParameter = new OracleParameter { ParameterName = parameterName, DbType = dbType, Value = value };
+                    parameter = new OracleParameter { ParameterName = parameterName, DbType = dbType, Value = value };
                     break;
                 case DatabaseType.SqlCompact:
-                    idatParameter = new SqlCeParameter { ParameterName = parameterName, DbType = dbType, Value = value };
+                    parameter = new SqlCeParameter { ParameterName = parameterName, DbType = dbType, Value = value };
                     break;
                 case DatabaseType.Unknown:
                     break;
                 default:
-                    idatParameter = new SqlParameter { ParameterName = parameterName, DbType = dbType, Value = value };
+                    parameter = new SqlParameter { ParameterName = parameterName, DbType = dbType, Value = value };
                     break;
             }
 
-            return idatParameter;
+            return parameter;
         }
 
         /// <summary>
@@ -395,10 +395,10 @@ namespace DataAccess
 
             TableScheme table = GetTableSchemeFromType(type);
 
-            StringBuilder inserStatement = new StringBuilder("Insert Into " + table.TableName);
+            StringBuilder insertStatement = new StringBuilder("Insert Into " + table.TableName);
             StringBuilder valuesPart = new StringBuilder();
 
-            inserStatement.Append(" (");
+            insertStatement.Append(" (");
             valuesPart.Append("values (");
 
             int i = 0;
@@ -408,8 +408,8 @@ namespace DataAccess
                     valuesPart.Append("@" + column.ColumnName);
                     valuesPart.Append(i == table.Columns.Count ? "" : ",");
 
-                    inserStatement.Append(column.ColumnName ?? "");
-                    inserStatement.Append(i == table.Columns.Count ? "" : ",");
+                    insertStatement.Append(column.ColumnName ?? "");
+                    insertStatement.Append(i == table.Columns.Count ? "" : ",");
 
                     parameters.Add(this.CreateParameter("@" + column.ColumnName, column.DbType, type.GetProperty(column.AssociatedPropertyName).GetValue(databaseObject, null)));
                 }
@@ -417,14 +417,14 @@ namespace DataAccess
 
             // Strip a trailing comma left when the last column is skipped.
             if (valuesPart[valuesPart.Length - 1] == ',') valuesPart.Length--;
-            if (inserStatement[inserStatement.Length - 1] == ',') inserStatement.Length--;
+            if (insertStatement[insertStatement.Length - 1] == ',') insertStatement.Length--;
 
             valuesPart.Append(")");
-            inserStatement.Append(") ");
+            insertStatement.Append(") ");
 
-            inserStatement.Append(valuesPart);
+            insertStatement.Append(valuesPart);
 
-            rows = ExecuteNonQuery(inserStatement.ToString(), parameters);
+            rows = ExecuteNonQuery(insertStatement.ToString(), parameters);
 
             return rows;
         }
@@ -440,10 +440,10 @@ namespace DataAccess
             TableScheme table = GetTableSchemeFromType(databaseObject.GetType());
             table.TableName = tableName;
 
-            StringBuilder inserStatement = new StringBuilder("Insert Into " + table.TableName);
+            StringBuilder insertStatement = new StringBuilder("Insert Into " + table.TableName);
             StringBuilder valuesPart = new StringBuilder();
 
-            inserStatement.Append(" (");
+            insertStatement.Append(" (");
             valuesPart.Append("values (");
 
             int i = 0;
@@ -453,8 +453,8 @@ namespace DataAccess
                     valuesPart.Append("@" + column.ColumnName);
                     valuesPart.Append(i == table.Columns.Count ? "" : ",");
 
-                    inserStatement.Append(column.ColumnName ?? "");
-                    inserStatement.Append(i == table.Columns.Count ? "" : ",");
+                    insertStatement.Append(column.ColumnName ?? "");
+                    insertStatement.Append(i == table.Columns.Count ? "" : ",");
 
                     parameters.Add(this.CreateParameter("@" + column.ColumnName, column.DbType, type.GetProperty(column.AssociatedPropertyName).GetValue(databaseObject, null)));
                 }
@@ -462,14 +462,14 @@ namespace DataAccess
 
             // Strip a trailing comma left when the last column is skipped.
             if (valuesPart[valuesPart.Length - 1] == ',') valuesPart.Length--;
-            if (inserStatement[inserStatement.Length - 1] == ',') inserStatement.Length--;
+            if (insertStatement[insertStatement.Length - 1] == ',') insertStatement.Length--;
 
             valuesPart.Append(")");
-            inserStatement.Append(") ");
+            insertStatement.Append(") ");
 
-            inserStatement.Append(valuesPart);
+            insertStatement.Append(valuesPart);
 
-            rows = ExecuteNonQuery(inserStatement.ToString(), parameters);
+            rows = ExecuteNonQuery(insertStatement.ToString(), parameters);
 
             return rows;
         }
