@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using MySql.Data;
 using System.Data.OracleClient;
 using System.Data.SqlServerCe;
 using System.Dynamic;
@@ -275,10 +274,10 @@ namespace DataAccess
             List<object> returnList = new List<object>();
             using (IDataReader reader = ExecuteReader("Select * From " + tableName)) {
                 while (reader.Read()) {
-                    dynamic instance         = new ExpandoObject();
+                    dynamic instance = new ExpandoObject();
                     for (int i = 0; i < reader.FieldCount; i++) {
-                        var name                 = reader.GetName(i);
-                        ((IDictionary <String,Object>)instance).Add(name, reader[name]);
+                        var name = reader.GetName(i);
+                        ((IDictionary<String, Object>)instance).Add(name, reader[name]);
                     }
 
                     returnList.Add(instance);
@@ -334,15 +333,13 @@ namespace DataAccess
     #region SELECT DYNAMIC
         public List<object> Select(string tableName, Func<object, bool> predicate)
         {
-            dynamic result = SelectAll(tableName).Where(predicate).ToList();
-            return result;
+            return SelectAll(tableName).Where(predicate).ToList();
         }
 
 
         public List<object> Select(string tableName, Func<object, bool> predicate, Func<object, object> orderBy)
         {
-            dynamic result = SelectAll(tableName).Where(predicate).OrderBy(orderBy).ToList();
-            return result;
+            return SelectAll(tableName).Where(predicate).OrderBy(orderBy).ToList();
         }
 
         public List<object> Select(string tableName, Func<object, bool> predicate, Func<object, object> orderBy, SortOrder orderType)
@@ -437,7 +434,7 @@ namespace DataAccess
 
             List<IDataParameter> parameters = new List<IDataParameter>();
 
-            TableScheme table = GetTableSchemeFromType(databaseObject.GetType());
+            TableScheme table = GetTableSchemeFromType(type);
             table.TableName = tableName;
 
             StringBuilder insertStatement = new StringBuilder("Insert Into " + table.TableName);
@@ -560,8 +557,7 @@ namespace DataAccess
 
                     parameters.Add(this.CreateParameter("@" + column.ColumnName, column.DbType, type.GetProperty(column.AssociatedPropertyName).GetValue(databaseObject, null)));
 
-                    if (!deleteStatementHasContent)
-                        deleteStatementHasContent = true;
+                    deleteStatementHasContent = true;
                 }
 
                 deleteStatement.Append("_END_");
@@ -645,7 +641,7 @@ namespace DataAccess
                         columns.Add(new ColumnDefinition(columnName, property.Name, propertyDbType, isAutoValue, isIdentifier, isNullable));
                     } else {
 
-                        bool containsIdentifierValue = (property.Name.ToUpper() == "ID" ? true : (property.Name.ToUpper() == (tableName.ToUpper() + "ID") ? true : false));
+                        bool containsIdentifierValue = property.Name.ToUpper() == "ID" || property.Name.ToUpper() == tableName.ToUpper() + "ID";
 
                         columns.Add(new ColumnDefinition(property.Name, property.Name, DbTypeConverter.ConvertFromSystemType(property.PropertyType), containsIdentifierValue, containsIdentifierValue, true));
                     }
@@ -654,7 +650,7 @@ namespace DataAccess
                 tableName = type.Name;
 
                 foreach (var property in type.GetProperties()) {
-                    bool containsIdentifierValue = (property.Name.ToUpper() == "ID" ? true : (property.Name.ToUpper() == (tableName.ToUpper() + "ID") ? true : false));
+                    bool containsIdentifierValue = property.Name.ToUpper() == "ID" || property.Name.ToUpper() == tableName.ToUpper() + "ID";
 
                     columns.Add(new ColumnDefinition(property.Name, property.Name, DbTypeConverter.ConvertFromSystemType(property.PropertyType), containsIdentifierValue, containsIdentifierValue, true));
                 }
