@@ -229,11 +229,11 @@ namespace DataAccess
         {
             IDbConnection conn = this.CreateConnection();
             conn.Open();
-            IDbCommand cmd = this.CreateCommand(query, conn);
-            foreach (IDataParameter parameter in parameters) {
-                cmd.Parameters.Add(parameter);
-            }
             try {
+                IDbCommand cmd = this.CreateCommand(query, conn);
+                foreach (IDataParameter parameter in parameters) {
+                    cmd.Parameters.Add(parameter);
+                }
                 return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             } catch {
                 conn.Close();
