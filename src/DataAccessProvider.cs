@@ -510,9 +510,8 @@ namespace DataAccess
             whereConditions.Append("|end");
             whereConditions.Replace(" and |end", "");
 
-            updateStatement.Append(containsWhereIdentifier ? whereConditions.ToString() : "");
-
             if (containsWhereIdentifier) {
+                updateStatement.Append(whereConditions.ToString());
                 rows = ExecuteNonQuery(updateStatement.ToString(), parameters);
             }
 
